@@ -71,6 +71,7 @@ public class CoinClass : MonoBehaviour
     {
         AudioManager.Play("sfxIngameCoinChink");
         EventManager.AddCoinMethod(_coinValue);
+        EventManager.UpdateActionMethod(ACTION_TYPE.COIN_COLLECT);
         // Money is added once per coin, just before the coin returns to the pool.
         this.Recycle<CoinClass>();
     }

@@ -156,8 +156,11 @@ public class FoodItemRequest : MonoBehaviour
 		{
 			AudioManager.Play("sfxMenuFadeIn");
 			_anim.SetTrigger("Show");
+			SetupRequestedItem();
 
 			HideForgetImage();
+			// The order is placed, so the customer's patience starts.
+			EventManager.FinishOrderMethod(_slotId);
 		}
 
 	}

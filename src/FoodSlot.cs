@@ -241,6 +241,8 @@ public class FoodSlot : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
 		
 		else
 		{
+			// A target took the serving.
+			_soupCount--;
 			// With no dragged item and no servings left, the slot resets to IDLE so it can cook
 			// again.
 			if(_soupCount <= 0)

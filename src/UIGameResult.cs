@@ -83,7 +83,7 @@ public class UIGameResult : MonoBehaviour
         // The bonus is credited here, on enable, while CheckBonusReward only shows it.
         if (StageManager.Instance._starCollect >= 3)
         {
-            EventManager.AddCoinMethod(_goldReward);
+            GameDataManager.UpdateGold(_goldReward);
             GameDataManager.UpdateDiamond(_diamondReward);
         }
 

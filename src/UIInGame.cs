@@ -58,7 +58,7 @@ public class UIInGame : MonoBehaviour
     public void ButtonResume()
     {
         AudioManager.Play(_AUDIOID.sfxButtonOK.ToString());
-        GameController.CurScene = GameController.Instance._curScene = GAME_SCENE.STAGE_PLAY;
+        GameController.CurScene = GameController.Instance._curScene = GAME_SCENE.INGAME;
         UIMenu.Instance._gamePause.SetActive(false);
     }
 

@@ -5,7 +5,14 @@ using UnityEngine;
 // UnityEx
 using UnityEngine.Advertisements;
 
-public class AdsManager : MonoBehaviour {
+public class AdMobController : MonoBehaviour {
+    public static AdMobController Instance;
+
+    /// <summary>
+    /// What the rewarded ad being shown pays for.
+    /// </summary>
+    public REWARDEDADS_TYPE _rewardedAds;
+
     private static RewardBasedVideoAd googleRewaredVideoAds;
     private static InterstitialAd googleInterstitialAds;
 
@@ -19,6 +26,15 @@ public class AdsManager : MonoBehaviour {
     public string _sInterstitilaId;
     public string _sRewardedVideAdsId;
     
+
+    void Awake()
+    {
+        Instance = this;
+        // The requests read the static ids.
+        sBannerId = _sBannerId;
+        sInterstitilaId = _sInterstitilaId;
+        sRewardedVideAdsId = _sRewardedVideAdsId;
+    }
 
 	public void Start () {
         currentActiveProvider = AdsProvider.GoogleMobileAds;
@@ -64,6 +80,42 @@ public class AdsManager : MonoBehaviour {
         }
 
         return result;
+    }
+
+    public static bool isRewardedAdsReady()
+    {
+        return isAdsReady(AdsType.rewardedVideo);
+    }
+
+    public static bool isVideoAdsReady()
+    {
+        return isAdsReady(AdsType.interstitialVideo);
+    }
+
+    public void ShowRewardedAds(Action<ShowResult> callback)
+    {
+        ShowAds(AdsType.rewardedVideo, callback);
+    }
+
+    public void ShowVideoAds(Action<ShowResult> callback)
+    {
+        ShowAds(AdsType.interstitialVideo, callback);
+    }
+
+    public void RequestInterstitial()
+    {
+        RequestGoogleInterstitialAds();
+    }
+
+    /// <summary>
+    /// Shows the Google interstitial if RequestInterstitial has loaded one.
+    /// </summary>
+    public void ShowInterstitial()
+    {
+        if (googleInterstitialAds != null && googleInterstitialAds.IsLoaded())
+        {
+            googleInterstitialAds.Show();
+        }
     }
 
     public static void ShowAds(AdsType adsType, Action<ShowResult> callback)
