@@ -20,7 +20,7 @@ namespace UnityEngine
         public static void Run(float seconds)
         {
             int frames = (int)Math.Round(seconds / Step);
-            for (int i = 0; i < frames && !Application.quitRequested; i++)
+            for (int i = 0; i < frames; i++)
                 Frame();
         }
 
