@@ -53,9 +53,9 @@ public static class Scene
         CustomerRequestManager requests = Add<CustomerRequestManager>(managers, "CustomerRequestManager");
         UIMenu menu = Add<UIMenu>(managers, "UIMenu");
         AdMobController adMob = Add<AdMobController>(managers, "AdMobController");
-        adMob._sBannerId = "banner";
-        adMob._sInterstitilaId = "interstitial";
-        adMob._sRewardedVideAdsId = "rewarded video";
+        adMob._sBannerId = "pizza-banner";
+        adMob._sInterstitilaId = "pizza-interstitial";
+        adMob._sRewardedVideAdsId = "pizza-rewarded";
         Add<GooglePlayServiceController>(managers, "GooglePlayServiceController");
         YouappiWrapper youappi = Add<YouappiWrapper>(managers, "YouappiWrapper");
         youappi._tDebug = Add<Text>(youappi.transform, "DebugText");

@@ -130,6 +130,8 @@ public class JobTests
         Game.Play(2);
         Game.Do("wait 4.2");
         Assert.False(Game.Shown("Drink2"));
+        // A pizza binned while dragged leaves no drag behind.
+        Game.Do("click TapPreparePizza", "drag Desk0/Pizza(Clone) RecycleBin");
         FoodItemRequest bubble = new[] { "Bubble1", "Bubble2", "Bubble3" }.Select(Game.Get<FoodItemRequest>).First(b => b._drinkItem == (FOOD_TYPE)16);
         Game.Do("drag Drink1 " + bubble.name);
         Assert.Equal(FOOD_TYPE.NONE, bubble._drinkItem);
@@ -255,7 +257,7 @@ public class JobTests
         Assert.Equal("180", Text("Result/Income"));
         Game.Do("click showYouAppiRewardedVideoAd");
         Assert.Equal(220, GameDataManager.GetTotalGoldCollected());
-        Assert.Contains("AdMob: interstitial", Game.Output("click ButtonNext"));
+        Assert.Contains("AdMob: interstitial pizza-interstitial shown", Game.Output("click ButtonNext"));
     }
 
     [Fact]

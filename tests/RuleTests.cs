@@ -111,7 +111,7 @@ public class RuleTests
         Assert.Equal(GAME_SCENE.INGAME, GameController.CurScene);
 
         Transform[] slots = CustomerManager.Instance._customerSlotPosition;
-        while (slots.Any(slot => slot.childCount > 0))
+        for (int second = 0; second < 120 && slots.Any(slot => slot.childCount > 0); second++)
         {
             Assert.Equal(GAME_SCENE.INGAME, GameController.CurScene);
             Game.Do("wait 1");
