@@ -74,11 +74,35 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    public class InterstitialAd
+    // What an interstitial and a rewarded video share here: a loaded ad is shown once.
+    public class LoadedAd
     {
-        readonly string adUnitId;
+        protected string adUnitId;
         bool loaded;
 
+        protected void Load(string adUnitId)
+        {
+            this.adUnitId = adUnitId;
+            loaded = true;
+        }
+
+        public bool IsLoaded()
+        {
+            return loaded;
+        }
+
+        protected bool ShowLoaded(string kind)
+        {
+            if (!loaded)
+                return false;
+            loaded = false;
+            Console.WriteLine("AdMob: " + kind + " " + adUnitId + " shown");
+            return true;
+        }
+    }
+
+    public class InterstitialAd : LoadedAd
+    {
         public event EventHandler<EventArgs> OnAdClosed;
 
         public InterstitialAd(string adUnitId)
@@ -88,51 +112,31 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            loaded = true;
-        }
-
-        public bool IsLoaded()
-        {
-            return loaded;
+            Load(adUnitId);
         }
 
         public void Show()
         {
-            if (!loaded)
-                return;
-            loaded = false;
-            Console.WriteLine("AdMob: interstitial " + adUnitId + " shown");
-            OnAdClosed?.Invoke(this, EventArgs.Empty);
+            if (ShowLoaded("interstitial"))
+                OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }
 
-    public class RewardBasedVideoAd
+    public class RewardBasedVideoAd : LoadedAd
     {
-        string adUnitId;
-        bool loaded;
-
         public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
 
         public event EventHandler<Reward> OnAdRewarded;
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
-            this.adUnitId = adUnitId;
-            loaded = true;
-        }
-
-        public bool IsLoaded()
-        {
-            return loaded;
+            Load(adUnitId);
         }
 
         public void Show()
         {
-            if (!loaded)
-                return;
-            loaded = false;
-            Console.WriteLine("AdMob: rewarded video " + adUnitId + " shown");
-            OnAdRewarded?.Invoke(this, new Reward());
+            if (ShowLoaded("rewarded video"))
+                OnAdRewarded?.Invoke(this, new Reward());
         }
     }
 }

@@ -27,15 +27,36 @@ public static class Game
         PlayerLoop.Frame();
     }
 
-    // Starts the given stage, unlocked, with the intro seen and the gold given.
-    public static void Play(int stage, int seed = 1, float gold = 0)
+    // A start past the intro, on the title, with the data that save writes.
+    public static void Title(Action save, int seed = 1)
     {
         PlayerPrefs.DeleteAll();
         PlayerPrefs.SetInt("IntroPlayed", 1);
-        PlayerPrefs.SetInt("StageUnlocked" + (stage - 1), 1);
-        PlayerPrefs.SetFloat("TotalGold", gold);
+        save();
         Restart(seed);
-        Do("click EndIntroAnimation", "click ButtonPlay", "click Stage" + stage + "/OnStageButtonPressed", "click ButtonStartStage");
+        Do("click EndIntroAnimation");
+    }
+
+    // Starts the given stage, unlocked, with the gold given.
+    public static void Play(int stage, int seed = 1, float gold = 0)
+    {
+        Title(() =>
+        {
+            PlayerPrefs.SetInt("StageUnlocked" + (stage - 1), 1);
+            PlayerPrefs.SetFloat("TotalGold", gold);
+        }, seed);
+        Do("click ButtonPlay", "click Stage" + stage + "/OnStageButtonPressed", "click ButtonStartStage");
+    }
+
+    // Stage 1 won by serving its first two customers, up to the result.
+    public static void WinStageOne()
+    {
+        Play(1);
+        Do("wait 4.2");
+        Bake("TomatoSauce");
+        Do("drag ReadyToServe/Pizza(Clone) Bubble1");
+        Bake("TomatoSauce", "Mushroom");
+        Do("drag ReadyToServe/Pizza(Clone) Bubble2", "wait 175");
     }
 
     // A pizza with the given toppings, baked and ready to serve.

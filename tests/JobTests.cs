@@ -42,12 +42,12 @@ public class JobTests
     [Fact]
     public void StageSelection_ShowsStarsLocksAndNewItems()
     {
-        PlayerPrefs.DeleteAll();
-        PlayerPrefs.SetInt("IntroPlayed", 1);
-        PlayerPrefs.SetInt("StageStars0", 2);
-        PlayerPrefs.SetInt("StageUnlocked1", 1);
-        Game.Restart();
-        Game.Do("click EndIntroAnimation", "click ButtonPlay");
+        Game.Title(() =>
+        {
+            PlayerPrefs.SetInt("StageStars0", 2);
+            PlayerPrefs.SetInt("StageUnlocked1", 1);
+        });
+        Game.Do("click ButtonPlay");
 
         Assert.Equal("star full", Game.Get<Image>("Stage1/Stars/Star2").sprite.name);
         Assert.Equal("star empty", Game.Get<Image>("Stage1/Stars/Star3").sprite.name);
@@ -180,12 +180,7 @@ public class JobTests
     [Fact]
     public void Result_CountsTheCoins_ShowsAndSavesTheStars_UnlocksTheNextStage()
     {
-        Game.Play(1);
-        Game.Do("wait 4.2");
-        Game.Bake("TomatoSauce");
-        Game.Do("drag ReadyToServe/Pizza(Clone) Bubble1");
-        Game.Bake("TomatoSauce", "Mushroom");
-        Game.Do("drag ReadyToServe/Pizza(Clone) Bubble2", "wait 175");
+        Game.WinStageOne();
 
         Assert.Equal("40", Text("Result/Income"));
         Assert.True(Game.Shown("Result/Star1"));
@@ -201,11 +196,8 @@ public class JobTests
     [Fact]
     public void SavingsGoal_TakesTheGold_AndReachesMilestones()
     {
-        PlayerPrefs.DeleteAll();
-        PlayerPrefs.SetInt("IntroPlayed", 1);
-        PlayerPrefs.SetFloat("TotalGold", 2000);
-        Game.Restart();
-        Game.Do("click EndIntroAnimation", "click OpenTabungConfirm", "click ButtonTabung", "wait 3.5");
+        Game.Title(() => PlayerPrefs.SetFloat("TotalGold", 2000));
+        Game.Do("click OpenTabungConfirm", "click ButtonTabung", "wait 3.5");
 
         Assert.Equal("2000/5000", Game.Get<Text>("Savings/ProgressText").text);
         Assert.Equal(0.4f, Game.Get<Image>("Savings/ProgressBar").fillAmount, 3);
@@ -243,12 +235,7 @@ public class JobTests
     [Fact]
     public void Ads_DoubleTheRewardByUnityAdsAndYouAppi_AndShowAnAdMobInterstitial()
     {
-        Game.Play(1);
-        Game.Do("wait 4.2");
-        Game.Bake("TomatoSauce");
-        Game.Do("drag ReadyToServe/Pizza(Clone) Bubble1");
-        Game.Bake("TomatoSauce", "Mushroom");
-        Game.Do("drag ReadyToServe/Pizza(Clone) Bubble2", "wait 175");
+        Game.WinStageOne();
         Assert.Equal(40, GameDataManager.GetTotalGoldCollected());
 
         // The stage's 40 coins and its 50 gold once more.

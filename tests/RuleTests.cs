@@ -150,12 +150,12 @@ public class RuleTests
     [Fact]
     public void SavingsDeposit_IsCappedAtTheGoal_AndItsMilestoneBuffPaysTips()
     {
-        PlayerPrefs.DeleteAll();
-        PlayerPrefs.SetInt("IntroPlayed", 1);
-        PlayerPrefs.SetFloat("TotalGold", 2000);
-        PlayerPrefs.SetFloat("Achievement0", 4500);
-        Game.Restart();
-        Game.Do("click EndIntroAnimation", "click OpenTabungConfirm", "click ButtonTabung", "wait 3.5");
+        Game.Title(() =>
+        {
+            PlayerPrefs.SetFloat("TotalGold", 2000);
+            PlayerPrefs.SetFloat("Achievement0", 4500);
+        });
+        Game.Do("click OpenTabungConfirm", "click ButtonTabung", "wait 3.5");
         Assert.Equal(1500, GameDataManager.GetTotalGoldCollected());
         Assert.Equal("5000/5000", Game.Get<Text>("Savings/ProgressText").text);
         Assert.True(Game.Shown("Savings/Ending"));
