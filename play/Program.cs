@@ -112,17 +112,30 @@ public static class Program
         PointerEventData eventData = new PointerEventData();
         Input.mousePosition = source.transform.position;
         foreach (IBeginDragHandler handler in Active(source.GetComponents<IBeginDragHandler>()))
-            handler.OnBeginDrag(eventData);
+            Send(() => handler.OnBeginDrag(eventData));
         Input.mousePosition = target.transform.position;
         foreach (IDragHandler handler in Active(source.GetComponents<IDragHandler>()))
-            handler.OnDrag(eventData);
+            Send(() => handler.OnDrag(eventData));
         IDropHandler drop = DropHandlerIn(target.transform);
         for (Transform t = target.transform.parent; drop == null && t != null; t = t.parent)
             drop = Active(t.gameObject.GetComponents<IDropHandler>()).Find(h => true);
         if (drop != null)
-            drop.OnDrop(eventData);
+            Send(() => drop.OnDrop(eventData));
         foreach (IEndDragHandler handler in Active(source.GetComponents<IEndDragHandler>()))
-            handler.OnEndDrag(eventData);
+            Send(() => handler.OnEndDrag(eventData));
+    }
+
+    // As Unity's event system does, an exception in one handler is logged and the others still run.
+    static void Send(Action call)
+    {
+        try
+        {
+            call();
+        }
+        catch (Exception e)
+        {
+            Debug.LogException(e);
+        }
     }
 
     static IDropHandler DropHandlerIn(Transform t)
