@@ -34,11 +34,6 @@ namespace UnityEngine
         {
             return a + (b - a) * t;
         }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
-        }
     }
 
     public struct Color
