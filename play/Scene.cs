@@ -16,7 +16,7 @@ public static class Scene
 {
     public static GameObject Root;
 
-    static readonly string[] Toppings = { "tomato sauce", "pepperoni", "mushroom", "cheese" };
+    static readonly string[] Toppings = { "tomato sauce", "mushroom", "pepperoni", "cheese" };
     static readonly string[] Drinks = { "cola", "lemonade" };
 
     public static void Build()
@@ -254,7 +254,7 @@ public static class Scene
         tutorial._customer1 = tutorial._coinTap1 = customers._customerSlotPosition[0];
         tutorial._customer2 = tutorial._coinTap2 = customers._customerSlotPosition[1];
         tutorial._imageTomatoSauce = items._foodSprites[6];
-        tutorial._imagePeperoni = items._foodSprites[7];
+        tutorial._imagePeperoni = items._foodSprites[8];
         tutorial._imagePizzaRaw = Blank("raw pizza");
         tutorial._imagePizzaReady = Blank("baked pizza");
 

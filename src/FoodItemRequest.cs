@@ -380,7 +380,7 @@ public class FoodItemRequest : MonoBehaviour
 
 			int unlockedDrinks = StageManager.Instance.GetUnlockedDrinksCount();
 
-			// With zero unlocked drinks, _drinkItem keeps its previous value.
+			// With zero unlocked drinks, no drink is ordered.
 			if(unlockedDrinks > 0)
 			{
 				_drink = UnityEngine.Random.Range(0, unlockedDrinks);
@@ -400,12 +400,13 @@ public class FoodItemRequest : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Clears old items and shows all containers before ordering. _customerId is static and rises
+	/// Clears old items and the last order's drink, and shows all containers before ordering. _customerId is static and rises
 	/// by one per order, across all slots.
 	/// </summary>
 	public void SetupRequestedItem()
 	{
 		ClearContainer();
+		_drinkItem = FOOD_TYPE.NONE;
 
 		_primaryItemContainer.gameObject.SetActive(true);
 		_secondaryItemContainer.gameObject.SetActive(true);

@@ -25,7 +25,7 @@ public class ItemRequest : MonoBehaviour, IDropHandler
     }
 
     /// <summary>
-    /// Takes a baked pizza with exactly the ordered toppings, or the ordered drink. Anything else
+    /// Takes a baked pizza that carries every ordered topping, or the ordered drink. Anything else
     /// makes the customer angry once and goes back.
     /// </summary>
     public void OnDrop(PointerEventData eventData)
@@ -65,7 +65,7 @@ public class ItemRequest : MonoBehaviour, IDropHandler
         for (int i = 0; i < ordered.Length; i++)
         {
             int topping = i < toppings.Length ? toppings[i] : 0;
-            if (topping != ordered[i])
+            if (ordered[i] > 0 && topping == 0)
                 return false;
         }
         return true;

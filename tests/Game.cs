@@ -53,9 +53,9 @@ public static class Game
     {
         Play(1);
         Do("wait 4.2");
-        Bake("TomatoSauce");
+        Bake("TomatoSauce", "Pepperoni");
         Do("drag ReadyToServe/Pizza(Clone) Bubble1");
-        Bake("TomatoSauce", "Mushroom");
+        Bake("TomatoSauce", "Pepperoni");
         Do("drag ReadyToServe/Pizza(Clone) Bubble2", "wait 175");
     }
 

@@ -81,10 +81,10 @@ public class JobTests
         Game.Play(1);
         Game.Do("wait 4.2");
         Assert.True(Game.Shown("Slot3/Customer(Clone)"));
-        // Stage 1's first order is the tutorial's; the others want sauce and mushroom.
+        // Stage 1's first order is the tutorial's; the others want sauce and pepperoni.
         Assert.Equal(new[] { 1, 0, 0, 0 }, Game.Get<FoodItemRequest>("Bubble1")._toppings.Take(4));
-        Assert.True(Game.Get<Image>("Bubble2/Primary/PizzaRequest(Clone)/Mushroom").enabled);
-        Assert.False(Game.Get<Image>("Bubble2/Primary/PizzaRequest(Clone)/Pepperoni").enabled);
+        Assert.True(Game.Get<Image>("Bubble2/Primary/PizzaRequest(Clone)/Pepperoni").enabled);
+        Assert.False(Game.Get<Image>("Bubble2/Primary/PizzaRequest(Clone)/Mushroom").enabled);
         float patience = Game.Get<Image>("Bubble2/Patience").fillAmount;
         Game.Do("wait 2");
         Assert.True(Game.Get<Image>("Bubble2/Patience").fillAmount < patience);
@@ -149,7 +149,7 @@ public class JobTests
         Assert.Equal("20", Text("InGame/Gold"));
         Assert.Equal(0, StageManager.Instance._starCollect);
 
-        Game.Bake("TomatoSauce", "Mushroom");
+        Game.Bake("TomatoSauce", "Pepperoni");
         Game.Do("drag ReadyToServe/Pizza(Clone) Bubble2", "wait 2");
         Assert.Equal("40", Text("InGame/Gold"));
         Assert.Equal(1, StageManager.Instance._starCollect);
@@ -264,9 +264,8 @@ public class JobTests
         Game.Do("wait 5.2");
         Assert.Equal("baked pizza", Game.Get<Image>("Hand/DragImage").sprite.name);
 
-        // The first customer wants sauce only; serving it makes the coin step, then the tutorial starts over.
-        Game.Do("drag ReadyToServe/Pizza(Clone) RecycleBin");
-        Game.Bake("TomatoSauce");
+        // The first customer wants sauce only and takes the hand's pizza; then the coin step, and the
+        // tutorial starts over.
         Game.Do("drag ReadyToServe/Pizza(Clone) Bubble1");
         Assert.Equal(7, tutorial._tutorialId);
         Game.Do("wait 2");

@@ -37,7 +37,7 @@ public class RuleTests
     }
 
     [Fact]
-    public void Orders_TakeNoWrongToppings_NoUnbakedPizza_NoWrongDrink()
+    public void Orders_TakeNoMissingTopping_NoUnbakedPizza_NoWrongDrink_NorWaitForAnOldDrink()
     {
         Game.Play(4);
         Game.Do("wait 4.2");
@@ -51,7 +51,7 @@ public class RuleTests
         Assert.True(Game.Shown("ReadyToServe/Pizza(Clone)"));
 
         Game.Do("drag ReadyToServe/Pizza(Clone) RecycleBin", "click TapPreparePizza");
-        string[] toppings = { "TomatoSauce", "Pepperoni", "Mushroom", "Cheese" };
+        string[] toppings = { "TomatoSauce", "Mushroom", "Pepperoni", "Cheese" };
         for (int i = 0; i < toppings.Length; i++)
             if (bubble._toppings[i] > 0)
                 Game.Do("drag Kitchen/" + toppings[i] + " Desk0/Pizza(Clone)");
@@ -65,6 +65,12 @@ public class RuleTests
 
         Game.Do("drag Desk0/Pizza(Clone) Oven", "wait 5.2", "drag ReadyToServe/Pizza(Clone) " + name);
         Assert.Equal(FOOD_TYPE.NONE, bubble._base);
+
+        // Stage 1 has no drinks: its orders keep none of the drink still ordered here.
+        Game.Do("click ButtonPause", "click ButtonExit", "click Stage1/OnStageButtonPressed", "click ButtonStartStage", "wait 4.2");
+        Game.Bake("TomatoSauce", "Pepperoni");
+        Game.Do("drag ReadyToServe/Pizza(Clone) " + name, "wait 2");
+        Assert.Equal(20, StageManager.Instance._coinCollected);
     }
 
     [Fact]
