@@ -232,6 +232,7 @@ public class FoodSlot : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
 				AudioManager.Play("sfxIngameReturnItem");
 				_foodBeingDragged.transform.position = startPosition;
 				ObjectPoolExtensions.Recycle<FoodItem>(_foodBeingDragged);
+				_foodBeingDragged = null;
 
 				_anim.SetTrigger("IsFinish");
 

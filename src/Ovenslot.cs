@@ -46,6 +46,13 @@ public class Ovenslot : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
         {
             _oven.GetChild(i).Recycle();
         }
+        // A pizza of an earlier stage, baked or baking, leaves the ready place and the oven is free.
+        for (int i = ItemManager.Instance._readyToServe.childCount - 1; i >= 0; i--)
+        {
+            ItemManager.Instance._readyToServe.GetChild(i).Recycle();
+        }
+        _isCooking = false;
+        _cookingTime = _cookingTimeMax;
     }
 
     #region DRAG FUNCTION

@@ -37,7 +37,7 @@ public class ServeDesk : MonoBehaviour
         // recycle all desk items
         for (i = 0; i < _serveDesks.Length; i++)
         {
-            for (int k = 0; k < _serveDesks[i].childCount; k++)
+            for (int k = _serveDesks[i].childCount - 1; k >= 0; k--)
             {
                 _serveDesks[i].GetChild(k).Recycle();
             }

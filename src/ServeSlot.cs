@@ -37,7 +37,8 @@ public class ServeSlot : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
 
     public void OnDrop(PointerEventData eventData)
     {
-        if (FoodSlot._foodBeingDragged != null)
+        // Only food that has a serve item makes a base; a drink goes back to its station.
+        if (FoodSlot._foodBeingDragged != null && (int)FoodSlot._foodBeingDragged._itemType - 4 < ItemManager.Instance._serveItems.Length)
         {
             AudioManager.Play("sfxIngameDropFood");
             // Food types are offset by 4 from serve items, so _itemType 5 spawns _serveItems[1].

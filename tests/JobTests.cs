@@ -107,6 +107,15 @@ public class JobTests
 
         Game.Do("drag ReadyToServe/Pizza(Clone) RecycleBin");
         Assert.False(Game.Shown("Pizza(Clone)"));
+
+        // A new stage starts with no pizza of the last, baked, baking or on a desk, and a free oven.
+        Game.Bake();
+        Game.Do("click TapPreparePizza", "drag Desk0/Pizza(Clone) Oven", "drag Dough Desk1", "drag Dough Desk1");
+        Game.Do("click ButtonPause", "click ButtonExit", "click Stage1/OnStageButtonPressed", "click ButtonStartStage", "wait 5");
+        Assert.False(Game.Shown("Pizza(Clone)"));
+        Assert.False(Game.Shown("Oven/Timer"));
+        Game.Do("click TapPreparePizza", "drag Desk0/Pizza(Clone) Oven");
+        Assert.True(Game.Shown("ReadyToServe/Pizza(Clone)"));
     }
 
     [Fact]
@@ -114,6 +123,9 @@ public class JobTests
     {
         Game.Play(1);
         Transform desk = Game.Get<Transform>("Desk1");
+        // Dough that went back makes nothing of a pizza dropped on the serve desk.
+        Game.Do("drag Dough RecycleBin", "click TapPreparePizza", "drag Desk0/Pizza(Clone) Desk1");
+        Assert.Equal(0, desk.childCount);
         for (int i = 0; i < 6; i++)
             Game.Do("drag Dough Desk1");
         Assert.Equal(5, desk.childCount);
@@ -133,7 +145,8 @@ public class JobTests
         // A pizza binned while dragged leaves no drag behind.
         Game.Do("click TapPreparePizza", "drag Desk0/Pizza(Clone) RecycleBin");
         FoodItemRequest bubble = new[] { "Bubble1", "Bubble2", "Bubble3" }.Select(Game.Get<FoodItemRequest>).First(b => b._drinkItem == (FOOD_TYPE)16);
-        Game.Do("drag Drink1 " + bubble.name);
+        // A drink dropped on the serve desk goes back to its station.
+        Game.Do("drag Drink1 Desk1", "drag Drink1 " + bubble.name);
         Assert.Equal(FOOD_TYPE.NONE, bubble._drinkItem);
         Assert.False(bubble._secondaryItemContainer.gameObject.activeSelf);
         Assert.Equal(4, Game.Get<FoodSlot>("Drink1")._soupCount);
