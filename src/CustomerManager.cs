@@ -1,4 +1,5 @@
 using UnityEngine;
+using DG.Tweening;
 
 /// <summary>
 /// Brings customers into free slots while the store is open, pays for correct serves and ends the
@@ -37,11 +38,12 @@ public class CustomerManager : MonoBehaviour
 
     void EventManager_OnGameStartEvent()
     {
-        // Customers left from an earlier stage go back to the pool.
+        // Customers left from an earlier stage stop walking and go back to the pool.
         for (int i = 0; i < _customerSlotPosition.Length; i++)
         {
             while (_customerSlotPosition[i].childCount > 0)
             {
+                _customerSlotPosition[i].GetChild(0).DOKill();
                 _customerSlotPosition[i].GetChild(0).Recycle();
             }
         }

@@ -39,6 +39,7 @@ public class UIAchievement : MonoBehaviour
         // use progress / goal without clamping.
         float tempValue = Mathf.InverseLerp(0.0f, GameContentManager.Instance._achievementDataItems[_achievementTargetId]._goal, GameContentManager.Instance._achievementDataItems[_achievementTargetId]._progress);
         _progressBar.fillAmount = Mathf.Clamp(tempValue, 0, 1);
+        UpdateProgressBar();
     }
 
     public void CheckSmallAchievement()
@@ -97,7 +98,8 @@ public class UIAchievement : MonoBehaviour
         float normal = progress / goal;
 
         // Picks the first milestone whose goal is above progress, so milestones must be ascending.
-        // If progress has passed every milestone, _microtargetId keeps its previous value.
+        // If progress has passed every milestone, it is the last.
+        _microtargetId = GameContentManager.Instance._microAchievementDataItems.Count - 1;
         for (int i = 0; i < GameContentManager.Instance._microAchievementDataItems.Count; i++)
         {
             if (progress < GameContentManager.Instance._microAchievementDataItems[i]._goal)

@@ -189,7 +189,7 @@ public class UIGameResult : MonoBehaviour
         if (_coinCollected >= _goal) //MARKETING_WIN
         {
             // Advances the stage before any scene change so the next screen sees the new stage.
-            StageManager.Instance._curStage++;
+            StageManager.Instance._curStage = Mathf.Min(StageManager.Instance._curStage + 1, GameContentManager.Instance._items.Count);
 
             //REVIEW HERE
             if (GameDataManager.TotalWins == 5)

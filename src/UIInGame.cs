@@ -53,6 +53,7 @@ public class UIInGame : MonoBehaviour
         // Sets both the static and the instance scene so either reader sees the pause.
         GameController.CurScene = GameController.Instance._curScene = GAME_SCENE.PAUSE;
         UIMenu.Instance._gamePause.SetActive(true);
+        GameController.Instance._backButtonHandler.RegisterActionButton(GameController.Instance._backButtons[(int)GAME_SCENE.PAUSE]);
     }
 
     public void ButtonResume()
@@ -60,6 +61,7 @@ public class UIInGame : MonoBehaviour
         AudioManager.Play(_AUDIOID.sfxButtonOK.ToString());
         GameController.CurScene = GameController.Instance._curScene = GAME_SCENE.INGAME;
         UIMenu.Instance._gamePause.SetActive(false);
+        GameController.Instance._backButtonHandler.RegisterActionButton(GameController.Instance._backButtons[(int)GAME_SCENE.INGAME]);
     }
 
     public void ButtonExit()

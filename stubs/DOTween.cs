@@ -1,5 +1,6 @@
 // Small working replacement for DOTween (DG.Tweening): position and scale tweens of a transform with
-// the eases that the scripts use, a delay and a completion callback. PlayerLoop advances them each frame.
+// the eases that the scripts use, a delay and a completion callback, and DOKill of a transform's tweens.
+// PlayerLoop advances them each frame.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -31,14 +32,16 @@ namespace DG.Tweening
 
     public class Tweener : Tween
     {
+        internal readonly Transform target;
         readonly Func<Vector3> getter;
         readonly Action<Vector3> setter;
         readonly Vector3 endValue;
         Vector3 startValue;
         bool started;
 
-        internal Tweener(Func<Vector3> getter, Action<Vector3> setter, Vector3 endValue, float duration)
+        internal Tweener(Transform target, Func<Vector3> getter, Action<Vector3> setter, Vector3 endValue, float duration)
         {
+            this.target = target;
             this.getter = getter;
             this.setter = setter;
             this.endValue = endValue;
@@ -67,12 +70,18 @@ namespace DG.Tweening
     {
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
         {
-            return new Tweener(() => target.position, v => target.position = v, endValue, duration);
+            return new Tweener(target, () => target.position, v => target.position = v, endValue, duration);
         }
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
         {
-            return new Tweener(() => target.localScale, v => target.localScale = v, endValue, duration);
+            return new Tweener(target, () => target.localScale, v => target.localScale = v, endValue, duration);
+        }
+
+        // Kills the target's tweens, which then neither finish nor call back; returns how many.
+        public static int DOKill(this Component target)
+        {
+            return Core.TweenManager.Kill(target.transform);
         }
     }
 
@@ -107,6 +116,13 @@ namespace DG.Tweening.Core
         internal static void Add(Tweener tween)
         {
             tweens.Add(tween);
+        }
+
+        internal static int Kill(Transform target)
+        {
+            List<Tweener> killed = tweens.FindAll(tween => tween.target == target && !tween.killed);
+            killed.ForEach(tween => tween.Kill());
+            return killed.Count;
         }
 
         internal static void Clear()

@@ -56,6 +56,7 @@ namespace UnityEngine
             return value < min ? min : value > max ? max : value;
         }
 
+        public static int Min(int a, int b) { return Math.Min(a, b); }
         public static float Floor(float f) { return (float)Math.Floor(f); }
         public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
 

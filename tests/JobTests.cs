@@ -79,7 +79,10 @@ public class JobTests
     public void Customers_ArriveOrderAndWait()
     {
         Game.Play(1);
-        Game.Do("wait 4.2");
+        // Customers still walking in when the stage is left order nothing in the next one.
+        Game.Do("wait 2", "click ButtonPause", "click ButtonExit", "click Stage1/OnStageButtonPressed", "click ButtonStartStage", "wait 2.5");
+        Assert.Equal(0, Enumerable.Range(1, 3).Sum(i => Game.Get<Transform>("Bubble" + i + "/Primary").childCount));
+        Game.Do("wait 1.7");
         Assert.True(Game.Shown("Slot3/Customer(Clone)"));
         // Stage 1's first order is the tutorial's; the others want sauce and pepperoni.
         Assert.Equal(new[] { 1, 0, 0, 0 }, Game.Get<FoodItemRequest>("Bubble1")._toppings.Take(4));

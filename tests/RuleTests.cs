@@ -142,7 +142,7 @@ public class RuleTests
     }
 
     [Fact]
-    public void WinningTheLastStage_UnlocksTheEntryAfterIt()
+    public void WinningTheLastStage_UnlocksTheEntryAfterIt_AndNextPlaysItAgain()
     {
         Game.Play(5);
         EventManager.AddCoinMethod(120);
@@ -151,6 +151,11 @@ public class RuleTests
         Assert.Equal(1, PlayerPrefs.GetInt("StageStars4"));
         Assert.Equal(1, PlayerPrefs.GetInt("StageUnlocked5"));
         Assert.Equal(1, GameDataManager.TotalWins);
+
+        // NEXT after the last stage leads to the last stage again.
+        Game.Do("click ButtonNext", "click ButtonStartStage");
+        Assert.Equal(GAME_SCENE.INGAME, GameController.CurScene);
+        Assert.Equal(5, StageManager.Instance._curStage);
     }
 
     [Fact]
@@ -165,8 +170,12 @@ public class RuleTests
         Assert.Equal(1500, GameDataManager.GetTotalGoldCollected());
         Assert.Equal("5000/5000", Game.Get<Text>("Savings/ProgressText").text);
         Assert.True(Game.Shown("Savings/Ending"));
-        Assert.Equal(20, GameDataManager.TotalTipsBuff);
 
+        // A restart draws the panel, with the last milestone of the complete goal, and its buff pays.
+        Game.Restart();
+        Game.Do("click EndIntroAnimation");
+        Assert.Equal("Bank", Game.Get<Text>("MilestoneNext").text);
+        Assert.Equal("Tips + 20", Game.Get<Text>("Savings/Buff").text);
         Game.Do("click ButtonPlay", "click Stage1/OnStageButtonPressed", "click ButtonStartStage", "wait 4.2");
         Game.Bake("TomatoSauce");
         Game.Do("drag ReadyToServe/Pizza(Clone) Bubble1", "wait 0.1");
@@ -202,7 +211,9 @@ public class RuleTests
         Game.Play(1);
         Game.Do("key escape");
         Assert.Equal(GAME_SCENE.PAUSE, GameController.CurScene);
-        Game.Do("click ButtonExit", "key escape");
+        Game.Do("key escape");
+        Assert.Equal(GAME_SCENE.INGAME, GameController.CurScene);
+        Game.Do("key escape", "click ButtonExit", "key escape");
         Assert.Equal(GAME_SCENE.STAGE_SELECTION, GameController.CurScene);
         Game.Do("click Stage1/OnStageButtonPressed", "key escape");
         Assert.Equal(GAME_SCENE.STAGE_SELECTION, GameController.CurScene);
