@@ -400,7 +400,7 @@ public class FoodItemRequest : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Clears old items and the last order's drink, and shows all containers before ordering. _customerId is static and rises
+	/// Clears old items and shows all containers before ordering. _customerId is static and rises
 	/// by one per order, across all slots.
 	/// </summary>
 	public void SetupRequestedItem()

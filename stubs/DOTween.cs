@@ -78,10 +78,10 @@ namespace DG.Tweening
             return new Tweener(target, () => target.localScale, v => target.localScale = v, endValue, duration);
         }
 
-        // Kills the target's tweens, which then neither finish nor call back; returns how many.
-        public static int DOKill(this Component target)
+        // Kills the target's tweens: they neither finish nor call back.
+        public static void DOKill(this Component target)
         {
-            return Core.TweenManager.Kill(target.transform);
+            Core.TweenManager.Kill(target.transform);
         }
     }
 
@@ -118,11 +118,9 @@ namespace DG.Tweening.Core
             tweens.Add(tween);
         }
 
-        internal static int Kill(Transform target)
+        internal static void Kill(Transform target)
         {
-            List<Tweener> killed = tweens.FindAll(tween => tween.target == target && !tween.killed);
-            killed.ForEach(tween => tween.Kill());
-            return killed.Count;
+            tweens.FindAll(tween => tween.target == target).ForEach(tween => tween.Kill());
         }
 
         internal static void Clear()
