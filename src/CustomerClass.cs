@@ -94,8 +94,9 @@ public class CustomerClass : MonoBehaviour
         if (id == _slotId) 
         {
             StartCoroutine (PerformHappyFace());
-            // A correct serve stops the forgetting cycle and resets both forget timers before the
-            // customer exits.
+            // A correct serve stops the patience timer and the forgetting cycle, and resets both
+            // forget timers before the customer exits.
+            _startWait = false;
             _canForget = false;
             _forgetTime = _forgetTimeMax;
             _rememberTime = _rememberTimeMax;

@@ -142,7 +142,7 @@ public class UIAchievement : MonoBehaviour
 
     /// <summary>
     /// Animates a deposit over about one second. The micro bar moves from the before value to the
-    /// after value, and the coin counter runs from the pre-deposit total down to 0.
+    /// after value, and the coin counter runs from the pre-deposit total down to what is left.
     /// </summary>
     IEnumerator PerformUpdateMicroProgress(float ProgressBefore, float progressAfter, float macroGoal)
     {
@@ -195,7 +195,7 @@ public class UIAchievement : MonoBehaviour
             microNormal = progressValue / goalMicro;
             _progressTextMicro.text = Mathf.Round(progressValue) + " / " + goalMicro;
             _progressBarMicro.fillAmount = microNormal;
-            _tJumlahTabung.text = Mathf.Round(Mathf.Lerp(totalMoney, 0, t)).ToString();
+            _tJumlahTabung.text = Mathf.Round(Mathf.Lerp(totalMoney, totalMoney - (progressAfter - ProgressBefore), t)).ToString();
             yield return Yielders.Get(shortWait);
         }
 

@@ -92,7 +92,7 @@ public class UIGameResult : MonoBehaviour
         // The event is named GameWin even on a loss; GameStats carries the outcome as an int.
         var eventData = new Dictionary<string, object>();
         eventData.Add("stage", index);
-        eventData.Add("coinsCollect", _goldReward);
+        eventData.Add("coinsCollect", _coinCollected);
         eventData.Add("customerServed", StageManager.Instance._customerServed);
         eventData.Add("GameStats", (int)_stats);
         Analytics.CustomEvent(eventName, eventData);

@@ -191,6 +191,10 @@ public class UITutorial : MonoBehaviour
 
                         StartTapGesture(_pizza);
                     }
+                    else
+                    {
+                        _tutorialId = 1;
+                    }
                 }
             }
             else if (_stopAction == ACTION_TYPE.ADD_TOMATO_SAUCE && action == ACTION_TYPE.ADD_PEPPERONI && _tutorialId == 2)
@@ -279,6 +283,10 @@ public class UITutorial : MonoBehaviour
     {
         _anim.SetTrigger("SetTap");
         _gestures = TUTORIAL_GESTURE.TAP;
+        if (tw != null)
+        {
+            tw.Kill();
+        }
         _mt.position = target.position;
     }
 

@@ -287,6 +287,10 @@ public class JobTests
         Game.Do("wait 2");
         Assert.Equal(1, tutorial._tutorialId);
         Assert.True(Game.Shown("Tutorial/Hand"));
+
+        // A pizza baked before its toppings starts the tutorial over: the hand taps, and its drag slides on no more.
+        Game.Do("click TapPreparePizza", "wait 1.5", "drag Desk0/Pizza(Clone) Oven");
+        Assert.Equal(tutorial._pizza.position, Game.Get<Transform>("Tutorial/Hand").position);
     }
 
     [Fact]

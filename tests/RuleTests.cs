@@ -93,19 +93,29 @@ public class RuleTests
     }
 
     [Fact]
-    public void Patience_RunsOut_AndTheCustomerLeavesAngry_ForANewOne()
+    public void Patience_RunsOut_AndTheCustomerLeavesAngry_ForANewOne_ButNotOnceServed()
     {
+        CustomerClass Impatient() => Enumerable.Range(1, 3).Select(i => Game.Get<CustomerClass>("Slot" + i + "/Customer(Clone)")).OrderBy(c => c._cooldown).First();
+        string Wait(float seconds) => "wait " + seconds.ToString(System.Globalization.CultureInfo.InvariantCulture);
         Game.Play(1);
         Game.Do("wait 4.2");
-        CustomerClass customer = Enumerable.Range(1, 3).Select(i => Game.Get<CustomerClass>("Slot" + i + "/Customer(Clone)")).OrderBy(c => c._cooldown).First();
+        CustomerClass customer = Impatient();
         string slot = "Slot" + (customer._slotId + 1);
-        Game.Do("wait " + (customer._cooldown + 0.1f).ToString(System.Globalization.CultureInfo.InvariantCulture));
+        Game.Do(Wait(customer._cooldown + 0.1f));
         Assert.Equal(CUSTOMER_STATE.ANGRY, customer._state);
         Assert.Equal(0, Game.Get<FoodItemRequest>("Bubble" + (customer._slotId + 1))._primaryItemContainer.childCount);
         Game.Do("wait 5.2");
         Assert.Equal(1, StageManager.Instance._customerServed);
         Assert.Equal(4, CustomerManager.Instance._wave);
         Assert.Equal(CUSTOMER_STATE.ENTER_POSITION, Game.Get<CustomerClass>(slot + "/Customer(Clone)")._state);
+
+        // A customer served in its last second runs out of patience no more, and is counted once.
+        Game.Play(1);
+        Game.Do("wait 4.2");
+        customer = Impatient();
+        Game.Bake("TomatoSauce", "Pepperoni");
+        Game.Do(Wait(customer._cooldown - 0.5f), "drag ReadyToServe/Pizza(Clone) Bubble" + (customer._slotId + 1), "wait 6");
+        Assert.Equal(1, StageManager.Instance._customerServed);
     }
 
     [Fact]
