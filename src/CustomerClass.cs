@@ -139,14 +139,14 @@ public class CustomerClass : MonoBehaviour
         _spineAnim.SetTrigger ("IsIdle");
         // The patience bonus is tool index 4's effect at its current upgrade level. An effect of
         // 10 turns the base 40 to 80 s range into 50 to 90 s.
-        int tLV = GameDataManager.Instance._toolsUpgradeLevel [4];
-        float add = GameContentManager.Instance._toolsDataItems [4]._effectLevels[tLV];
-        _cooldownMax = _cooldown = UnityEngine.Random.Range (40f, 80f) + add;
+        int toolsLevel = GameDataManager.Instance._toolsUpgradeLevel [4];
+        float patienceBonus = GameContentManager.Instance._toolsDataItems [4]._effectLevels[toolsLevel];
+        _cooldownMax = _cooldown = UnityEngine.Random.Range (40f, 80f) + patienceBonus;
 
         // char06 and char12 get half the base range, 20 to 40 s, plus the same bonus.
         if (_customerType == CUSTOMER_TYPE.char06 || _customerType == CUSTOMER_TYPE.char12) 
         {
-            _cooldownMax = _cooldown = UnityEngine.Random.Range (20f, 40f) + add;
+            _cooldownMax = _cooldown = UnityEngine.Random.Range (20f, 40f) + patienceBonus;
         }
         _slotId = slot;
         SetMove ();

@@ -38,9 +38,9 @@ public class ToppingSlot : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndD
     public void OnDrag(PointerEventData eventData)
     {
         // The z value is taken from the topping so it keeps its depth while following the pointer.
-        Vector3 _tempCamBottom = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-        _tempCamBottom.z = _toppingBeingDragged.transform.position.z;
-        _toppingBeingDragged.transform.position = _tempCamBottom;
+        Vector3 dragPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        dragPos.z = _toppingBeingDragged.transform.position.z;
+        _toppingBeingDragged.transform.position = dragPos;
     }
 
     public void OnEndDrag(PointerEventData eventData)

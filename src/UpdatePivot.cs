@@ -3,7 +3,7 @@ using UnityEngine;
 public class UpdatePivot : MonoBehaviour
 {
     public Transform _pivot;
-    Vector3 nv;
+    Vector3 newPosition;
 
     void Start()
     {
@@ -12,8 +12,8 @@ public class UpdatePivot : MonoBehaviour
 
     void LateUpdate()
     {
-        nv = transform.position;
-        nv.y = _pivot.position.y;
-        transform.position = nv;
+        newPosition = transform.position;
+        newPosition.y = _pivot.position.y;
+        transform.position = newPosition;
     }
 }

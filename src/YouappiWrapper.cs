@@ -72,7 +72,7 @@ public class YouappiWrapper : MonoBehaviour
         // An interstitial is shown as soon as it finishes loading, so loading this unit also acts
         // as a request to show it.
         interstitialAd.LoadSuccess +=
-            delegate (object sender, AdUnitEventArg AdUnitEventArg)
+            delegate (object sender, AdUnitEventArg args)
             {
                 _tDebug.text += "## Interstitial ad loaded successfully \n";
 
@@ -81,15 +81,15 @@ public class YouappiWrapper : MonoBehaviour
             };
 
         interstitialAd.LoadFailure +=
-            delegate (object sender, ErrorEventArgs AdUnitEventArg)
+            delegate (object sender, ErrorEventArgs error)
             {
                 _youappiInterstitialAdsReady = false;
-                _tDebug.text += "## Failed loading interstitial ad for reason: " + AdUnitEventArg._errorCode
-                + " with error message: " + AdUnitEventArg._errorMessage;
+                _tDebug.text += "## Failed loading interstitial ad for reason: " + error._errorCode
+                + " with error message: " + error._errorMessage;
             };
 
         interstitialAd.AdStarted +=
-            delegate (object sender, AdUnitEventArg AdUnitEventArg)
+            delegate (object sender, AdUnitEventArg args)
             {
                 _tDebug.text += "## Started playing interstitial ad \n";
             };
@@ -97,33 +97,33 @@ public class YouappiWrapper : MonoBehaviour
         // The flag is cleared when an interstitial ends, but no new load is started here, unlike
         // the two video units.
         interstitialAd.AdEnded +=
-            delegate (object sender, AdUnitEventArg AdUnitEventArg)
+            delegate (object sender, AdUnitEventArg args)
             {
                 _youappiInterstitialAdsReady = false;
                 _tDebug.text += "## Finished playing interstitial ad \n";
             };
 
         interstitialAd.CardShow +=
-            delegate (object sender, AdUnitEventArg AdUnitEventArg)
+            delegate (object sender, AdUnitEventArg args)
             {
                 _tDebug.text += "## CardShow interstitial ad \n";
             };
 
         interstitialAd.CardClose +=
-            delegate (object sender, AdUnitEventArg AdUnitEventArg)
+            delegate (object sender, AdUnitEventArg args)
             {
                 _tDebug.text += "## CardClose interstitial ad \n";
             };
 
         interstitialAd.ShowFailure +=
-            delegate (object sender, ErrorEventArgs AdUnitEventArg)
+            delegate (object sender, ErrorEventArgs error)
             {
                 _youappiInterstitialAdsReady = false;
                 _tDebug.text += "## ShowFailure interstitial ad \n";
             };
 
         interstitialAd.AdClick +=
-            delegate (object sender, AdUnitEventArg AdUnitEventArg)
+            delegate (object sender, AdUnitEventArg args)
             {
                 _tDebug.text += "## AdClick interstitial ad \n";
             };
@@ -131,23 +131,23 @@ public class YouappiWrapper : MonoBehaviour
 
         #region Interstitial Video Ads Events
         interstitialVideoAd.LoadSuccess +=
-            delegate (object sender, AdUnitEventArg AdUnitEventArg)
+            delegate (object sender, AdUnitEventArg args)
             {
                 _tDebug.text += "## Interstitial video loaded successfully \n";
                 _youappiInterstitialVideoAdsReady = true;
             };
 
         interstitialVideoAd.LoadFailure +=
-            delegate (object sender, ErrorEventArgs AdUnitEventArg)
+            delegate (object sender, ErrorEventArgs error)
             {
                 _youappiInterstitialVideoAdsReady = false;
 
-                _tDebug.text += "## Failed loading interstitial video for reason: " + AdUnitEventArg._errorCode
-                + " with error message: " + AdUnitEventArg._errorMessage;
+                _tDebug.text += "## Failed loading interstitial video for reason: " + error._errorCode
+                + " with error message: " + error._errorMessage;
             };
 
         interstitialVideoAd.AdStarted +=
-            delegate (object sender, AdUnitEventArg AdUnitEventArg)
+            delegate (object sender, AdUnitEventArg args)
             {
                 _tDebug.text += "## Started playing interstitial video \n";
             };
@@ -155,7 +155,7 @@ public class YouappiWrapper : MonoBehaviour
         // The interstitial video reloads as soon as it ends, so the next one is prepared without
         // any caller asking for it.
         interstitialVideoAd.AdEnded +=
-            delegate (object sender, AdUnitEventArg AdUnitEventArg)
+            delegate (object sender, AdUnitEventArg args)
             {
                 _youappiInterstitialVideoAdsReady = false;
                 interstitialVideoAd.load();
@@ -163,14 +163,14 @@ public class YouappiWrapper : MonoBehaviour
             };
 
         interstitialVideoAd.VideoStart +=
-            delegate (object sender, AdUnitEventArg AdUnitEventArg)
+            delegate (object sender, AdUnitEventArg args)
             {
                 _tDebug.text += "## VideoStart playing interstitial video \n";
             };
 
         // VideoEnd and AdEnded both clear the flag, but only AdEnded starts the next load.
         interstitialVideoAd.VideoEnd +=
-            delegate (object sender, AdUnitEventArg AdUnitEventArg)
+            delegate (object sender, AdUnitEventArg args)
             {
                 _youappiInterstitialVideoAdsReady = false;
 
@@ -178,19 +178,19 @@ public class YouappiWrapper : MonoBehaviour
             };
 
         interstitialVideoAd.CardShow +=
-            delegate (object sender, AdUnitEventArg AdUnitEventArg)
+            delegate (object sender, AdUnitEventArg args)
             {
                 _tDebug.text += "##CardShow interstitial video \n";
             };
 
         interstitialVideoAd.CardClose +=
-            delegate (object sender, AdUnitEventArg AdUnitEventArg)
+            delegate (object sender, AdUnitEventArg args)
             {
                 _tDebug.text += "## CardClose interstitial video \n";
             };
 
         interstitialVideoAd.ShowFailure +=
-            delegate (object sender, ErrorEventArgs AdUnitEventArg)
+            delegate (object sender, ErrorEventArgs error)
             {
                 _youappiInterstitialVideoAdsReady = false;
 
@@ -198,7 +198,7 @@ public class YouappiWrapper : MonoBehaviour
             };
 
         interstitialVideoAd.AdClick +=
-            delegate (object sender, AdUnitEventArg AdUnitEventArg)
+            delegate (object sender, AdUnitEventArg args)
             {
                 _tDebug.text += "## AdClick interstitial video \n";
             };
@@ -206,29 +206,29 @@ public class YouappiWrapper : MonoBehaviour
 
         #region Rewarded Video Ads Events
         rewardedVideoAd.LoadSuccess +=
-            delegate (object sender, AdUnitEventArg AdUnitEventArg)
+            delegate (object sender, AdUnitEventArg args)
             {
                 _tDebug.text += "## Rewarded video loaded successfully \n";
                 _youappiRewardedAdsReady = true;
             };
 
         rewardedVideoAd.LoadFailure +=
-            delegate (object sender, ErrorEventArgs AdUnitEventArg)
+            delegate (object sender, ErrorEventArgs error)
             {
                 _youappiRewardedAdsReady = false;
 
-                _tDebug.text += "## Failed loading rewarded video for reason: " + AdUnitEventArg._errorCode
-                + " with error message: " + AdUnitEventArg._errorMessage;
+                _tDebug.text += "## Failed loading rewarded video for reason: " + error._errorCode
+                + " with error message: " + error._errorMessage;
             };
 
         rewardedVideoAd.AdStarted +=
-            delegate (object sender, AdUnitEventArg AdUnitEventArg)
+            delegate (object sender, AdUnitEventArg args)
             {
                 _tDebug.text += "## Started playing rewarded video \n";
             };
 
         rewardedVideoAd.AdEnded +=
-            delegate (object sender, AdUnitEventArg AdUnitEventArg)
+            delegate (object sender, AdUnitEventArg args)
             {
                 _tDebug.text += "## Finished playing rewarded video \n";
             };
@@ -237,7 +237,7 @@ public class YouappiWrapper : MonoBehaviour
         // That value and AdMobController.Instance must both be set before a rewarded video is
         // shown.
         rewardedVideoAd.Rewarded +=
-            delegate (object sender, AdUnitEventArg AdUnitEventArg)
+            delegate (object sender, AdUnitEventArg args)
             {
                 _tDebug.text += "## Reward event was called \n";
                 
@@ -246,7 +246,7 @@ public class YouappiWrapper : MonoBehaviour
 
 
         rewardedVideoAd.VideoStart +=
-            delegate (object sender, AdUnitEventArg AdUnitEventArg)
+            delegate (object sender, AdUnitEventArg args)
             {
                 _tDebug.text += "## VideoStart playing rewarded video \n";
             };
@@ -254,7 +254,7 @@ public class YouappiWrapper : MonoBehaviour
         // For the rewarded unit, the flag drops and the reload starts at VideoEnd rather than at
         // AdEnded.
         rewardedVideoAd.VideoEnd +=
-            delegate (object sender, AdUnitEventArg AdUnitEventArg)
+            delegate (object sender, AdUnitEventArg args)
             {
                 _tDebug.text += "## VideoEnd playing rewarded video \n";
                 _youappiRewardedAdsReady = false;
@@ -262,13 +262,13 @@ public class YouappiWrapper : MonoBehaviour
             };
 
         rewardedVideoAd.CardShow +=
-            delegate (object sender, AdUnitEventArg AdUnitEventArg)
+            delegate (object sender, AdUnitEventArg args)
             {
                 _tDebug.text += "## CardShow rewarded video \n";
             };
 
         rewardedVideoAd.CardClose +=
-            delegate (object sender, AdUnitEventArg AdUnitEventArg)
+            delegate (object sender, AdUnitEventArg args)
             {
                 _tDebug.text += "## CardClose rewarded video \n";
             };
@@ -276,7 +276,7 @@ public class YouappiWrapper : MonoBehaviour
         // A show failure clears the flag without reloading. The next showYouAppiRewardedVideoAd
         // call then starts a load instead of showing anything.
         rewardedVideoAd.ShowFailure +=
-            delegate (object sender, ErrorEventArgs AdUnitEventArg)
+            delegate (object sender, ErrorEventArgs error)
             {
                 _tDebug.text += "## ShowFailure rewarded video \n";
                 _youappiRewardedAdsReady = false;
@@ -284,7 +284,7 @@ public class YouappiWrapper : MonoBehaviour
             };
 
         rewardedVideoAd.AdClick +=
-            delegate (object sender, AdUnitEventArg AdUnitEventArg)
+            delegate (object sender, AdUnitEventArg args)
             {
                 _tDebug.text += "## AdClick rewarded video \n";
             };
