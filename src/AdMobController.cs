@@ -238,8 +238,7 @@ public class AdMobController : MonoBehaviour {
     /// </summary>
     public static void RequestBanner()
     {
-        string appIdBanner = sBannerId;
-        BannerView bannerView = new BannerView(appIdBanner, AdSize.Banner, AdPosition.Bottom);
+        BannerView bannerView = new BannerView(sBannerId, AdSize.Banner, AdPosition.Bottom);
 
         AdRequest request = new AdRequest.Builder().Build();
 
@@ -249,10 +248,9 @@ public class AdMobController : MonoBehaviour {
 
     static void RequestGoogleInterstitialAds()
     {
-        string appIdInterst = sInterstitilaId;
         // A fresh InterstitialAd per request, so handlers added to the previous one no longer
         // fire.
-        googleInterstitialAds = new InterstitialAd(appIdInterst);
+        googleInterstitialAds = new InterstitialAd(sInterstitilaId);
 
 
         AdRequest request = new AdRequest.Builder().Build();
@@ -261,11 +259,10 @@ public class AdMobController : MonoBehaviour {
 
     static void RequestGoogleRewardedAds()
     {
-        string appID_RewardedVideo = sRewardedVideAdsId;
         // The rewarded ad is a shared singleton; the unit id goes with each LoadAd call instead.
         googleRewaredVideoAds = RewardBasedVideoAd.Instance;
 
         AdRequest request = new AdRequest.Builder().Build();
-        googleRewaredVideoAds.LoadAd(request, appID_RewardedVideo);
+        googleRewaredVideoAds.LoadAd(request, sRewardedVideAdsId);
     }
 }

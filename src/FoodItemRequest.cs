@@ -340,9 +340,7 @@ public class FoodItemRequest : MonoBehaviour
 
 		_toppings[0] = 1;
 
-		ITEM_REQUEST_TYPE itemType = ITEM_REQUEST_TYPE.BASE_PIZZA;
-
-		itemType = ITEM_REQUEST_TYPE.MIE_REBUS;
+		ITEM_REQUEST_TYPE itemType = ITEM_REQUEST_TYPE.MIE_REBUS;
 
 		ItemRequest curItem = CustomerRequestManager.Instance.SpawnItemRequest(itemType);
 		curItem.transform.SetParent(_primaryItemContainer);

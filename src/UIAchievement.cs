@@ -69,7 +69,6 @@ public class UIAchievement : MonoBehaviour
         // Stored progress is reloaded before drawing, replacing the value in memory.
         GameContentManager.Instance._achievementDataItems[_achievementTargetId]._progress = GameDataManager.Instance.LoadAchievementProgress(_achievementTargetId);
 
-        float progressLeft = GameContentManager.Instance._achievementDataItems[_achievementTargetId]._goal - GameContentManager.Instance._achievementDataItems[_achievementTargetId]._progress;
         float progress = GameContentManager.Instance._achievementDataItems[_achievementTargetId]._progress;
         float goal = GameContentManager.Instance._achievementDataItems[_achievementTargetId]._goal;
         // A goal of 0 makes this division yield Infinity or NaN.
@@ -92,10 +91,7 @@ public class UIAchievement : MonoBehaviour
 
     public void CheckTargetMicroAchievement()
     {
-        float progressLeft = GameContentManager.Instance._achievementDataItems[_achievementTargetId]._goal - GameContentManager.Instance._achievementDataItems[_achievementTargetId]._progress;
         float progress = GameContentManager.Instance._achievementDataItems[_achievementTargetId]._progress;
-        float goal = GameContentManager.Instance._achievementDataItems[_achievementTargetId]._goal;
-        float normal = progress / goal;
 
         // Picks the first milestone whose goal is above progress, so milestones must be ascending.
         // If progress has passed every milestone, it is the last.
@@ -146,10 +142,7 @@ public class UIAchievement : MonoBehaviour
     /// </summary>
     IEnumerator PerformUpdateMicroProgress(float ProgressBefore, float progressAfter, float macroGoal)
     {
-        float targetProgressLeft = GameContentManager.Instance._achievementDataItems[_achievementTargetId]._goal - GameContentManager.Instance._achievementDataItems[_achievementTargetId]._progress;
         float progress = GameContentManager.Instance._achievementDataItems[_achievementTargetId]._progress;
-        float goal = GameContentManager.Instance._achievementDataItems[_achievementTargetId]._goal;
-        float normal = progress / goal;
         // This reads the progress stored before the deposit. StartCoroutine runs this body up to
         // its first yield before ButtonTabung adds collectedGold.
         for (int i = 0; i < GameContentManager.Instance._microAchievementDataItems.Count; i++)
