@@ -38,16 +38,16 @@ public class ServeSlot : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
     public void OnDrop(PointerEventData eventData)
     {
         // Only food that has a serve item makes a base; a drink goes back to its station.
-        if (FoodSlot._foodBeingDragged != null && (int)FoodSlot._foodBeingDragged._itemType - 4 < ItemManager.Instance._serveItems.Length)
+        if (FoodSlot._foodBeingDragged != null && FoodSlot._foodBeingDragged._itemType - FOOD_TYPE.BASE_PIZZA < ItemManager.Instance._serveItems.Length)
         {
             AudioManager.Play("sfxIngameDropFood");
-            // Food types are offset by 4 from serve items, so _itemType 5 spawns _serveItems[1].
+            // Serve items start at BASE_PIZZA, so _itemType BASE_PIZZA_2 spawns _serveItems[1].
             int foodId = (int)FoodSlot._foodBeingDragged._itemType;
             FoodSlot._foodBeingDragged.Recycle();
             // Cleared so a later drop cannot reuse the recycled food.
             FoodSlot._foodBeingDragged = null;
 
-            ServeDesk.Instance.SpawnServeItem(_slotId, foodId - 4);
+            ServeDesk.Instance.SpawnServeItem(_slotId, foodId - (int)FOOD_TYPE.BASE_PIZZA);
         }
     }
     #endregion
