@@ -205,10 +205,6 @@ public class EventManager
 			onUpdateCustomerWaitingUIEvent(id, value, maxValue);
 	}
 
-	/// <summary>
-	/// No doc comment here, unlike the triggers above. It behaves the same way: a no-op when nobody
-	/// listens.
-	/// </summary>
 	public delegate void AddCoin(float value);
 	public static event AddCoin onAddCoinEvent;
 
